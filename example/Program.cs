@@ -51,6 +51,9 @@ namespace Example
             }
         }
 
+        /// <summary>
+        /// Texto de un dato devuelto: los elementos de un arreglo separados por comas.
+        /// </summary>
         static string Texto(object pObjDatos)
         {
             return pObjDatos is object[] ? string.Join(", ", (object[])pObjDatos) : Convert.ToString(pObjDatos);
