@@ -1,5 +1,5 @@
 // Sustituto del servidor de aplicaciones Kactus: hospeda ServicioAppServer en la dirección del App.config
-// (clave Direccion) o la de la línea de comandos, hasta que se cierra la entrada estándar.
+// (clave Direccion) hasta que se cierra la entrada estándar.
 using System;
 using System.Configuration;
 using System.ServiceModel;
@@ -10,7 +10,7 @@ namespace AppServer
     {
         static void Main(string[] args)
         {
-            string direccion = args.Length > 0 ? args[0] : ConfigurationManager.AppSettings["Direccion"];
+            string direccion = ConfigurationManager.AppSettings["Direccion"];
             ServiceHost host = ServicioAppServer.Abrir(direccion);
             Console.WriteLine("Servidor de aplicaciones sustituto en " + direccion + " (se detiene al cerrar la entrada estándar)");
             Console.In.ReadToEnd();

@@ -2,7 +2,6 @@ using System;
 using System.Configuration;
 using System.ServiceModel;
 using AppServer;
-using KNmRldedBD;
 
 namespace KNmRldedBD.Tests
 {
@@ -12,7 +11,6 @@ namespace KNmRldedBD.Tests
     /// </summary>
     public abstract class PruebaConServidor : IDisposable
     {
-        protected const string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
         protected string g_sistema;
         protected ServiceHost host;
 

@@ -1,5 +1,4 @@
 using System.Runtime.InteropServices;
-using KNmRldedBD;
 using Xunit;
 
 namespace KNmRldedBD.Tests
@@ -9,6 +8,8 @@ namespace KNmRldedBD.Tests
     /// </summary>
     public class SesionCaidaTests : PruebaConServidor
     {
+        const string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
+
         public SesionCaidaTests() : base("NOMINA")
         {
         }
