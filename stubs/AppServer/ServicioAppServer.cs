@@ -15,12 +15,12 @@ namespace AppServer
         int g_salidas;
 
         /// <summary>
-        /// Abre un host del servicio (net.tcp sin seguridad) en la dirección indicada.
+        /// Abre un host del servicio (net.tcp con seguridad de transporte) en la dirección indicada.
         /// </summary>
         public static ServiceHost Abrir(string pStDireccion)
         {
             ServiceHost host = new ServiceHost(typeof(ServicioAppServer));
-            host.AddServiceEndpoint(typeof(IAppServerService), new NetTcpBinding(SecurityMode.None), pStDireccion);
+            host.AddServiceEndpoint(typeof(IAppServerService), new NetTcpBinding(SecurityMode.Transport), pStDireccion);
             host.Open();
             return host;
         }

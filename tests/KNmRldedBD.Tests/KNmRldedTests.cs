@@ -22,6 +22,9 @@ namespace KNmRldedBD.Tests
                 Assert.Equal("Usuario o contraseña vacíos", txtError);
                 Assert.Equal(0, servidor.ProgramLogin(new object[] { "juan", "clave" }, out dataOut, out txtError));
                 Assert.Equal(new object[] { "ProgramLogin juan@: " }, dataOut);
+                host.Abort();
+                Assert.Equal(1, servidor.ProgramLogin(new object[] { "juan", "clave" }, out dataOut, out txtError));
+                Assert.NotEqual("", txtError);
             }
         }
 
