@@ -102,7 +102,7 @@ namespace KNmRldedBD
                 object resultado1 = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
                 return resultado1 != null ? resultado1 : DBNull.Value;
             }
-            catch (TimeoutException exc)
+            catch (TimeoutException)
             {
                 InicializaServer();
                 object resultado2 = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
@@ -169,7 +169,7 @@ namespace KNmRldedBD
                 Params = "";
                 return resultado1;
             }
-            catch (TimeoutException exc)
+            catch (TimeoutException)
             {
                 InicializaServer();
                 object resultado2 = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref arrParams, ref OwnerData);
@@ -646,7 +646,7 @@ namespace KNmRldedBD
             {
                 throw new COMException(exc.Message);
             }
-            catch (CommunicationException exc)
+            catch (CommunicationException)
             {
                 InicializaServer();
                 object[] pDataINOBJ = (object[])pDataIN;
@@ -655,7 +655,7 @@ namespace KNmRldedBD
                 pDataOUT = pDataOUT2;
                 return result;
             }
-            catch (TimeoutException exc)
+            catch (TimeoutException)
             {
                 InicializaServer();
                 object[] pDataINOBJ = (object[])pDataIN;
