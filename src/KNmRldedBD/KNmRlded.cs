@@ -99,14 +99,14 @@ namespace KNmRldedBD
             catch (CommunicationException)
             {
                 InicializaServer();
-                object resultado1 = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                return resultado1 != null ? resultado1 : DBNull.Value;
+                resultado = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                return resultado != null ? resultado : DBNull.Value;
             }
             catch (TimeoutException)
             {
                 InicializaServer();
-                object resultado2 = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                return resultado2 != null ? resultado2 : DBNull.Value;
+                resultado = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                return resultado != null ? resultado : DBNull.Value;
             }
             catch (Exception e)
             {
@@ -165,16 +165,16 @@ namespace KNmRldedBD
             catch (CommunicationException)
             {
                 InicializaServer();
-                object resultado1 = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref arrParams, ref OwnerData);
+                resultado = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref arrParams, ref OwnerData);
                 Params = "";
-                return resultado1;
+                return resultado;
             }
             catch (TimeoutException)
             {
                 InicializaServer();
-                object resultado2 = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref arrParams, ref OwnerData);
+                resultado = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref arrParams, ref OwnerData);
                 Params = "";
-                return resultado2;
+                return resultado;
             }
             catch (Exception e)
             {
@@ -536,10 +536,10 @@ namespace KNmRldedBD
             try
             {
                 object[] pDataIN = (object[])pArrPrograma;
-                object[] pDataOUT1;
+                object[] pDataOUTOBJ;
 
-                com.BuscarPathProgramaArreglo(pDataIN, pStParams, pStTipUsua, pStCodUsua,  out pDataOUT1);
-                pDataOUT = pDataOUT1;
+                com.BuscarPathProgramaArreglo(pDataIN, pStParams, pStTipUsua, pStCodUsua,  out pDataOUTOBJ);
+                pDataOUT = pDataOUTOBJ;
             }
             catch (FaultException exc)
             {
@@ -565,9 +565,7 @@ namespace KNmRldedBD
             {
                 object[] pDataINOBJ = (object[])pDataIN;
 
-                int result = com.GenerarRMT(pDataINOBJ);
-
-                return result;
+                return com.GenerarRMT(pDataINOBJ);
             }
             catch (FaultException exc)
             {
@@ -636,10 +634,10 @@ namespace KNmRldedBD
             try
             {
                 object[] pDataINOBJ = (object[])pDataIN;
-                object[] pDataOUT1;
+                object[] pDataOUTOBJ;
 
-                int result = com.EjecutarSQL(pDataINOBJ, out pDataOUT1, out pStError);
-                pDataOUT = pDataOUT1;
+                int result = com.EjecutarSQL(pDataINOBJ, out pDataOUTOBJ, out pStError);
+                pDataOUT = pDataOUTOBJ;
                 return result;
             }
             catch (FaultException exc)
@@ -650,18 +648,18 @@ namespace KNmRldedBD
             {
                 InicializaServer();
                 object[] pDataINOBJ = (object[])pDataIN;
-                object[] pDataOUT2;
-                int result = com.EjecutarSQL(pDataINOBJ, out pDataOUT2, out pStError);
-                pDataOUT = pDataOUT2;
+                object[] pDataOUTOBJ;
+                int result = com.EjecutarSQL(pDataINOBJ, out pDataOUTOBJ, out pStError);
+                pDataOUT = pDataOUTOBJ;
                 return result;
             }
             catch (TimeoutException)
             {
                 InicializaServer();
                 object[] pDataINOBJ = (object[])pDataIN;
-                object[] pDataOUT3;
-                int result = com.EjecutarSQL(pDataINOBJ, out pDataOUT3, out pStError);
-                pDataOUT = pDataOUT3;
+                object[] pDataOUTOBJ;
+                int result = com.EjecutarSQL(pDataINOBJ, out pDataOUTOBJ, out pStError);
+                pDataOUT = pDataOUTOBJ;
                 return result;
             }
             catch (Exception e)
